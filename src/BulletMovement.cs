@@ -1,10 +1,8 @@
 using UnityEngine;
 
-/// <summary>
-/// Both methods are empty, so this component moves nothing.
-/// </summary>
 public class BulletMovement : MonoBehaviour
 {
+    public float speed;
     // Start is called before the first frame update
     void Start()
     {
@@ -14,6 +12,6 @@ public class BulletMovement : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        
+        this.transform.position += this.transform.forward * speed * Time.deltaTime;
     }
 }

@@ -54,7 +54,10 @@ public class UIBaseGamePlay : MonoBehaviour
     }
     public void WatchVideo()
     {
-
+        if (IntegrationManager.Instance)
+        {
+            IntegrationManager.Instance.ShowRewardedVideo(null);
+        }
     }
     private void ChangeTimeScale()
     {

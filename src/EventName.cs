@@ -1,0 +1,8 @@
+public enum EventName
+{
+    GO_TO_MAIN_MENU,
+    REPLAY,
+    NEXT_LEVEL,
+    MAIN_MENU_TO_SETTING_VISIT,
+    MAIN_MENU_TO_QUIT
+}

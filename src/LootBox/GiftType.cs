@@ -1,0 +1,8 @@
+namespace LootBox {
+public enum GiftType {
+    DigitalCurrency,
+    GameWeapon,
+    GameGrenade,
+    Health
+}
+}

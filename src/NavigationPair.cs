@@ -1,0 +1,8 @@
+using UnityEngine.UI;
+
+[System.Serializable]
+public class NavigationPair
+{
+    public Button button;
+    public UIScreenType screen;
+}
