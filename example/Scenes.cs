@@ -76,7 +76,7 @@ public static partial class Host
         GameObject gunSelection = MakeScreen("GunSelection", root, UIScreenType.GunSelection, false);
         gunSelection.AddComponent<WeaponStoreManager2D>().Set("txt_Cash", MakeText("Cash", gunSelection));
         MakeButton("GunBack", gunSelection).onClick.AddListener(root.GoBack);
-        MakeButton("SettingBack", MakeScreen("Setting", root, UIScreenType.Setting, false)).onClick.AddListener(root.GoBack);
+        MakeButton("SettingBack", MakeScreen("SettingScreen", root, UIScreenType.Setting, false)).onClick.AddListener(root.GoBack);
 
         GameObject popup = Make("Popup", root.gameObject, false);
         Button[] buttons = { MakeButton("PopupButton1", popup), MakeButton("PopupButton2", popup) };

@@ -338,16 +338,17 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static bool awake;
+        private const BindingFlags Declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
         // Sets a field as Unity's deserializer does: by name, private ones and base classes' too.
         public static T Set<T>(this T target, string field, object value)
         {
-            Type type = target.GetType();
-            while (type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) == null)
+            FieldInfo info = null;
+            for (Type type = target.GetType(); info == null; type = type.BaseType)
             {
-                type = type.BaseType;
+                info = type.GetField(field, Declared);
             }
-            type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).SetValue(target, value);
+            info.SetValue(target, value);
             return target;
         }
 
@@ -355,7 +356,7 @@ namespace UnityEngine
         {
             for (Type type = component.GetType(); type != null; type = type.BaseType)
             {
-                MethodInfo method = type.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                MethodInfo method = type.GetMethod(message, Declared);
                 if (method != null)
                 {
                     try
