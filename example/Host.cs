@@ -20,7 +20,7 @@ public static partial class Host
         {
             try
             {
-                quit |= !Run(line);
+                quit = !Run(line) || quit;
             }
             catch (Exception e)
             {

@@ -94,6 +94,8 @@ public class JobTests
         Assert.DoesNotContain("[Quit]", output.ToString());
         Run("click Quit", "click PopupButton1");
         Assert.Contains("[Quit]", output.ToString());
+        // Each Show replaces the earlier actions.
+        Assert.Single(output.ToString().Split('\n'), line => line.Contains("privacy-policy"));
     }
 
     [Fact]
