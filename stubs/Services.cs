@@ -24,8 +24,8 @@ namespace Services
         public static readonly List<string> events = new List<string>();
         public static void LogEvent(string eventName, int value)
         {
-            events.Add(eventName);
-            Console.WriteLine("[Analytics] " + eventName + " " + value);
+            events.Add(eventName + " " + value);
+            Console.WriteLine("[Analytics] " + events[events.Count - 1]);
         }
     }
 

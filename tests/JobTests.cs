@@ -88,7 +88,7 @@ public class JobTests
         Run("click MoreGames", "click PopupButton1");
         Assert.Contains("[OpenURL] https://play.google.com/store/apps/developer?id=ExampleStudio", output.ToString());
         Run("click Quit");
-        Assert.Contains("MAIN_MENU_TO_QUIT", Analytics.events);
+        Assert.Contains("MAIN_MENU_TO_QUIT 0", Analytics.events);
         Run("click PopupButton2");
         Assert.False(Active("Popup"));
         Assert.DoesNotContain("[Quit]", output.ToString());
@@ -104,7 +104,7 @@ public class JobTests
         Host.Load("MainMenu");
         Run("click Setting");
         Assert.True(Visible("SettingScreen"));
-        Assert.Equal(new[] { "MAIN_MENU_TO_SETTING_VISIT" }, Analytics.events);
+        Assert.Equal(new[] { "MAIN_MENU_TO_SETTING_VISIT 0" }, Analytics.events);
     }
 
     [Fact]
@@ -174,7 +174,7 @@ public class JobTests
         Host.Load("GamePlay");
         Run("end won 0 0 0", "click EndHome", "wait 1.2");
         Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
-        Assert.Equal(new[] { "REPLAY", "NEXT_LEVEL", "GO_TO_MAIN_MENU" }, Analytics.events);
+        Assert.Equal(new[] { "REPLAY 0", "NEXT_LEVEL 0", "GO_TO_MAIN_MENU 0" }, Analytics.events);
     }
 
     [Fact]
