@@ -38,7 +38,7 @@ public class UILevelSelection : MonoBehaviour
     {
         foreach(UILevelItem item in levels)
         {
-            item.GetComponent<Image>().sprite = spr_UnSelected;
+            item.GetComponent<Image>().sprite = item.GetComponent<Button>().interactable ? spr_UnSelected : spr_Locked;
         }
         print(index);
         // levels must be ordered by level number, with entry i being level i + 1.

@@ -50,6 +50,7 @@ public class JobTests
         Assert.Equal("Selected", Sprite("Level1"));
         Assert.True(Interactable("Level1"));
         Assert.False(Interactable("Level2") || Interactable("Level3"));
+        Assert.Equal("Locked", Sprite("Level2"));
         Assert.Contains("[Sound] click", output.ToString());
     }
 
@@ -64,6 +65,7 @@ public class JobTests
         Assert.True(Active("Target2"));
         Assert.Equal("Selected", Sprite("Level2"));
         Assert.Equal("UnSelected", Sprite("Level1"));
+        Assert.Equal("Locked", Sprite("Level3"));
         Assert.Equal(1, Saved(GameConfiguration.selectedLevelKey));
         Run("click Next");
         Assert.Equal(2, Saved(GameConfiguration.selectedLevelKey));
@@ -249,6 +251,9 @@ public class JobTests
         Assert.False(Active("WatchVideoPanel") || Active("Cancel"));
         Run("click OK");
         Assert.False(Active("Panels"));
+        RewardedVideo.ready = true;
+        Run("exit LootBox1", "enter LootBox1", "click OpenBox");
+        Assert.True(Active("Cancel"));
     }
 
     [Fact]

@@ -40,6 +40,7 @@ public class LootBoxScreen : MonoBehaviour
         RemoveListeners();
         currentLootBox = null;
         GameConfiguration.SetGameObjectStatus(pnl_NoVideo,false);
+        GameConfiguration.SetGameObjectStatus(btn_Cancel.gameObject,true);
         SetScreens(false);
     }
     public void InitScreen()
@@ -61,7 +62,7 @@ public class LootBoxScreen : MonoBehaviour
     {
         if(val)
         {
-            // Cancel is hidden, so only OK closes the no-video panel.
+            // Cancel is hidden, so only OK closes the no-video panel. OK shows Cancel again.
             GameConfiguration.SetGameObjectStatus(btn_Cancel.gameObject,false);
             GameConfiguration.SetGameObjectStatus(pnl_NoVideo,val);
         }
