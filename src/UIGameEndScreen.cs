@@ -20,19 +20,19 @@ public class UIGameEndScreen : UIBaseGamePlay
         btn_Restart.onClick.AddListener(OnRestart);
         btn_Home.onClick.AddListener(OnHome);
     }
-    public void SetScreenAttributes(Sprite tittle,bool isCompleted,int lvlreward,int totalKills,int headshotKills)
+    public void SetScreenAttributes(Sprite title,bool isCompleted,int lvlreward,int totalKills,int headshotKills)
     {
-        screenTittle.sprite = tittle;
+        screenTittle.sprite = title;
         valueLevelReward.text = lvlreward.ToString();
         valueTotalKills.text = totalKills.ToString(); 
         valueHeadshotsKills.text = headshotKills.ToString();  
         // Example: reward 500, 3 headshots and 12 kills give 500 + 150 + 120 = 770.
-        int TotalEarnings  = lvlreward + (headshotKills * 50) + (totalKills * 10);
+        int totalEarnings = lvlreward + (headshotKills * 50) + (totalKills * 10);
         int totalCash = GameConfiguration.GetIntegerGameKeyValue(GameConfiguration.gameCashKey);
-        totalCash = totalCash + TotalEarnings;
+        totalCash = totalCash + totalEarnings;
         // Adds to the saved cash on every call, so calling this twice credits the earnings twice.
         GameConfiguration.SetIntegerGameKeyValue(GameConfiguration.gameCashKey, totalCash);
-        valueTotal.text = TotalEarnings.ToString();
+        valueTotal.text = totalEarnings.ToString();
         if(!isCompleted)
         {
             // This code never shows the object again.
