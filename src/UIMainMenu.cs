@@ -30,7 +30,7 @@ public class UIMainMenu : MonoBehaviour
     {
         if (GameConfiguration.instance)
         {
-            var unitopBar = FindObjectsOfType<UITopBar>();
+            var topBars = FindObjectsOfType<UITopBar>();
         }
     }
     private void Update()
