@@ -11,11 +11,11 @@ using Xunit;
 /// <summary>
 /// Each test starts from a fresh install and drives the example's scenes with typed commands.
 /// </summary>
-public class JobTests
+public class GameTests
 {
     private readonly StringWriter output = new StringWriter();
 
-    public JobTests()
+    public GameTests()
     {
         PlayerPrefs.DeleteAll();
         Time.timeScale = 1;
